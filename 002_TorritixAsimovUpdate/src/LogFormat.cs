@@ -1,0 +1,13 @@
+using System;
+using System.Runtime.Serialization;
+
+namespace Torritix.Asimov.Update
+{
+    [Serializable]
+    [DataContract(Name = "LogFormat")]
+    public enum LogFormat
+    {
+        [EnumMember(Value = "Xml")]
+        Xml
+    }
+}
