@@ -143,6 +143,10 @@ namespace Torritix.DCU.CLI.Log
         /// <param name="exception">The exception.</param>
         public static void LogDebug(string message, Exception exception = null)
         {
+            if (LogEnabled)
+            {
+                Logger.Debug(message, exception);
+            }
         }
 
         /// <summary>

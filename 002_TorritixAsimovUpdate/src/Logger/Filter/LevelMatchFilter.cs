@@ -1,0 +1,15 @@
+namespace Torritix.Asimov.Logger.Filter
+{
+    /// <summary>
+    /// Passes the events of one level.
+    /// </summary>
+    public class LevelMatchFilter : LogFilter
+    {
+        public LogLevel LogLevelToMatch { get; set; }
+
+        public override bool Decide(LoggingEvent loggingEvent)
+        {
+            return loggingEvent.Level == LogLevelToMatch;
+        }
+    }
+}
