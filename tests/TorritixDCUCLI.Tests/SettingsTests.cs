@@ -35,6 +35,7 @@ namespace TorritixDCUCLI.Tests
             Assert.Contains("'-secureBiosPassword' setting updated.", output);
             Assert.DoesNotContain("s3cret", output);
             Assert.Equal("s3cret", Setting("General/BiosPassword"));
+            Assert.Contains("'-secureBiosPassword' setting updated.", RunWithInput("s3cret", "/configure", "-secureBiosPassword", "-secureEncryptionKey").Output);
         }
     }
 }

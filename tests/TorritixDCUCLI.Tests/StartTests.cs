@@ -23,6 +23,7 @@ namespace TorritixDCUCLI.Tests
         [InlineData(new[] { "/configure", "-silent", "-Silent" }, ReturnCodes.ParseInvalidDuplicateOptionError, "Option provided more than once: '-Silent'.")]
         [InlineData(new[] { "/configure" }, ReturnCodes.ParseInvalidOptionsError, "Command line options are missing or invalid.")]
         [InlineData(new[] { "/configure", "-userConsent=disable", "-x" }, ReturnCodes.ParseInvalidOptionsError, "Invalid option provided: '-x'.")]
+        [InlineData(new[] { "/configure", "-userConsent=disable", "-secureEncryptionKey" }, ReturnCodes.ParseInvalidOptionsError, "'-userConsent' setting updated with value 'disable'.")]
         public void CommandLineErrorsEndWithTheirReturnCodeAndSaveNothing(string[] args, ReturnCodes returnCode, string message)
         {
             var (exitCode, output) = Run(args);

@@ -85,7 +85,7 @@ namespace Torritix.DCU.CLI.Configuration
                         {
                             securePasswordValue = Program.SecurePasswordValue;
                         }
-                        if (commandOption.Any(item1 => item1.Key.Substring(1).ToLower().Equals("secureencryptionkey")))
+                        if (item.Substring(1).ToLower().Equals("secureencryptionkey"))
                         {
                             securePasswordValue = Program.SecureEncryptionKeyValue;
                         }

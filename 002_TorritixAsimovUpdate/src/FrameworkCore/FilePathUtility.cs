@@ -34,7 +34,7 @@ namespace Torritix.Asimov.FrameworkCore
             {
                 fullPath = Path.GetFullPath(path);
             }
-            catch (ArgumentException)
+            catch (Exception exception) when (exception is ArgumentException || exception is NotSupportedException || exception is PathTooLongException)
             {
                 return PathValidationResult.InvalidPath;
             }
